@@ -27,12 +27,10 @@ public class EquipRandomItem : MonoBehaviour
 		InvBaseItem bi = list[index];
 
 		// Create a new item
-		InvGameItem item = new InvGameItem(index, bi);
+		InvGameItem item = new InvGameItem(bi.id, bi);
 
 		// Random quality and item level is always nice
 		item.quality = (InvGameItem.Quality)Random.Range(0, maxQualities);
-		// The list index is passed as the item id, which matches the base item's ID only if IDs
-		// equal list positions.
 		item.itemLevel = NGUITools.RandomRange(bi.minItemLevel, bi.maxItemLevel);
 
 		// Finally, equip this item

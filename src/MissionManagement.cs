@@ -104,7 +104,7 @@ public class MissionManagement : MonoBehaviour
 
 	void Start()
 	{
-		
+		GlobalInfo.MainGameInfo.maxLevelIndex = PlayerPrefs.GetInt("EasternmaxLevel");
 	}
 	#endregion
 
@@ -125,7 +125,7 @@ public class MissionManagement : MonoBehaviour
 			LeftFirstTargetCount = 3;
 			LeftSecondTargetCount = 3;
 		}
-		if(no ==4)
+		if(no ==9)
 		{
 			nextbutton.SetActive(false);
 		}
@@ -466,6 +466,7 @@ public class MissionManagement : MonoBehaviour
 		bodyshotcount_ui.text = BodyShotcount.ToString();
 		leftammo_ui.text = GetTotalAmmo().ToString();
 		lefttime_ui.text = ((int)GlobalInfo.MainGameInfo.missiontime).ToString();
+		GlobalInfo.MainGameInfo.LeftBullet = GetTotalAmmo();
 		// End bonus: 10 per LeftBullet plus 5 per second left, so 2 bullets and 11.6 s add 20 + 58
 		// = 78.
 		GlobalInfo.MainGameInfo.score += (int)(GlobalInfo.MainGameInfo.LeftBullet*10 + GlobalInfo.MainGameInfo.missiontime*5f);
