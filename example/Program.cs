@@ -10,6 +10,8 @@ using UnityEngine.UI;
 public static class Program
 {
 	public const float FrameLength = 0.1f;
+	/// <summary>Rounds the sniper rifle loads from its reserve at a time.</summary>
+	public const int Magazine = 5;
 	public static GameObject Game;
 	public static MissionManagement Mission;
 	public static GameObject Equipment;
@@ -129,9 +131,14 @@ public static class Program
 		else if (words[0] == "fire")
 		{
 			Gun sniper = Mission.Player.GetComponent<GunHanddle>().Guns[0];
-			if (sniper.enabled && sniper.Clip > 0)
+			if (sniper.enabled && sniper.AmmoIn == 0)
 			{
-				sniper.Clip--;
+				sniper.AmmoIn = Math.Min(Magazine, sniper.Clip);
+				sniper.Clip -= sniper.AmmoIn;
+			}
+			if (sniper.enabled && sniper.AmmoIn > 0)
+			{
+				sniper.AmmoIn--;
 				Game.SendMessage("AIactionStart");
 			}
 		}

@@ -347,10 +347,10 @@ public class MissionManagement : MonoBehaviour
 	{
 		int num = 0;
 		Gun[] guns = Player.GetComponent<GunHanddle>().Guns;
-		// Only gun 0 is counted, and only its Clip, not AmmoIn.
+		// Only gun 0 is counted: its reserve (Clip) and its loaded rounds (AmmoIn).
 		for(int i = 0;i<1;i++)
 		{
-			num += guns[i].Clip ;
+			num += guns[i].Clip + guns[i].AmmoIn;
 		}
 		return num;
 	}
@@ -654,6 +654,7 @@ public class MissionManagement : MonoBehaviour
 	}
 	public void OnNextButtonReleased()
 	{
+		CleanObject();
 		pausePanel.SetActive(false);
 		successPanel.SetActive(false);
 		failPanel.SetActive(false);
@@ -715,12 +716,12 @@ public class MissionManagement : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Runs every frame; only five lock sprites are touched, so maxLevelIndex must stay below five
-	/// or the first loop overruns LockSprites.
+	/// Runs every frame; unlocks the missions up to maxLevelIndex that have a lock sprite and locks
+	/// the rest of the first five.
 	/// </summary>
 	void ShowAvailableButtons()
 	{
-		for(int i = 0;i<=GlobalInfo.MainGameInfo.maxLevelIndex ;i++)
+		for(int i = 0;i<=GlobalInfo.MainGameInfo.maxLevelIndex && i<LockSprites.Length;i++)
 		{
 			LockSprites[i].SetActive(false);
 		}

@@ -141,6 +141,9 @@ public class GameTests
 		Assert.Equal("", M.Display_text.text);
 		Do("wait 0.5");
 		Assert.Equal("Out of Ammo", M.Display_text.text);
+		// Rounds loaded from the reserve still count.
+		Do("OnMissionSelect 4", "ScenePlayButtonRelease", "fire", "fire", "wait 2");
+		Assert.False(Info.missionend);
 	}
 
 	[Fact]
