@@ -85,7 +85,7 @@ public class MissionManagement : MonoBehaviour
 	private int HeadShotCount;
 	private int BodyShotcount;
 	private bool firstFlag = false;
-	private bool othertellfalg = false;
+	private bool otherTellFlag = false;
 	
 	private bool MissionSuccessState = false;
 	
@@ -137,7 +137,7 @@ public class MissionManagement : MonoBehaviour
 		GlobalInfo.MainGameInfo.LeftEnemy = LeftEnemyCount[no];
 		GlobalInfo.MainGameInfo.score = 0;
 		score = 0.0f;
-		othertellfalg = false;
+		otherTellFlag = false;
 		LeftEnemy.text = GlobalInfo.MainGameInfo.LeftEnemy.ToString();
 		GameScore_text.text = "0";
 		firstFlag = false;
@@ -285,13 +285,13 @@ public class MissionManagement : MonoBehaviour
 		ShowBulletcount();
 		if(!firstFlag)
 		{
-			int size = 0;
+			int startIndex = 0;
 			if(GlobalInfo.MainGameInfo.currentLevel == GlobalInfo.GameLevel.elevenStage)
 			{
-				size = 1;
+				startIndex = 1;
 			}
 			// In elevenStage the first entry is skipped and not sent the start events.
-			for(int i = size;i< Enemies.Length;i++)
+			for(int i = startIndex;i< Enemies.Length;i++)
 			{
 				Enemies[i].SendFSMEvent("AIFSM","SetActionStart");
 				Enemies[i].SendFSMEvent("AIFSM","toSoldierBehaviour");
@@ -316,7 +316,7 @@ public class MissionManagement : MonoBehaviour
 	{
 		if(GlobalInfo.MainGameInfo.currentLevel == GameLevel.ForthStage)
 		{
-			if(othertellfalg )
+			if(otherTellFlag )
 			{
 				
 				return;
@@ -324,7 +324,7 @@ public class MissionManagement : MonoBehaviour
 			PlayMakerFSM pf =  Enemies[0].GetPlayMakerFsmByName("SetCanBool");
 			pf.enabled = true; 
 			Enemies[1].GetComponent<Animator>().SetFloat("Speed",spd);
-			othertellfalg = true ;
+			otherTellFlag = true ;
 		}
 	}
 	/// <summary>
