@@ -184,9 +184,8 @@ public class MissionManagement : MonoBehaviour
 			// Mission 3 mixes one spawned prefab with scene objects tagged "Mission3"; the array
 			// holds five, so more than four tagged objects overflow it and fewer leave null slots.
 			Enemies = new GameObject[5];
-			GameObject bullmarinte = Instantiate(mission3[0]) as GameObject;
+			Enemies[0] = Instantiate(mission3[0]) as GameObject;
 			GameObject[] gos = GameObject.FindGameObjectsWithTag("Mission3");
-			Enemies[0] = bullmarinte;
 			for(int k = 1;k< gos.Length+1 ;k++)
 			{
 				Enemies[k] = gos[k-1];
@@ -321,8 +320,7 @@ public class MissionManagement : MonoBehaviour
 				
 				return;
 			}
-			PlayMakerFSM pf =  Enemies[0].GetPlayMakerFsmByName("SetCanBool");
-			pf.enabled = true; 
+			Enemies[0].GetPlayMakerFsmByName("SetCanBool").enabled = true;
 			Enemies[1].GetComponent<Animator>().SetFloat("Speed",spd);
 			otherTellFlag = true ;
 		}
