@@ -265,9 +265,8 @@ public class MissionManagement : MonoBehaviour
 			GlobalInfo.MainGameInfo.missiontime = MissionTimes[(int)GlobalInfo.MainGameInfo.currentLevel] - Time.time+startTime;
 			if(GlobalInfo.MainGameInfo.missiontime <=0)
 			{
-				// 8 is cast to MissionEndState in ProcessGame; ProcessGame returns at once once
-				// missionend is set, so this fires only once.
-				ProcessGame(8);
+				// ProcessGame returns at once once missionend is set, so this fires only once.
+				ProcessGame((int)GlobalInfo.MissionEndState.time_over);
 			}
 			else
 			{
@@ -326,18 +325,18 @@ public class MissionManagement : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// After the delay, an empty field counts as success (7), otherwise the out-of-ammo end (9).
+	/// After the delay, an empty field counts as success, otherwise as out of ammo.
 	/// </summary>
 	IEnumerator ProcessGameByLeftBullet()
 	{
 		yield return new WaitForSeconds(2.0f);
 		if(GlobalInfo.MainGameInfo.LeftEnemy == 0)
 		{
-			ProcessGame(7);
+			ProcessGame((int)GlobalInfo.MissionEndState.success_cleared);
 		}
 		else
 		{
-			ProcessGame(9);
+			ProcessGame((int)GlobalInfo.MissionEndState.runoutammo);
 		}
 		
 	}
@@ -372,7 +371,7 @@ public class MissionManagement : MonoBehaviour
 		GameScore_text.text = GlobalInfo.MainGameInfo.score.ToString();
 		if(GlobalInfo.MainGameInfo.LeftEnemy == 0)
 		{
-			ProcessGame(7);
+			ProcessGame((int)GlobalInfo.MissionEndState.success_cleared);
 		}
 	}
 	/// <summary>
@@ -414,7 +413,7 @@ public class MissionManagement : MonoBehaviour
 		}
 		if(LeftSecondTargetCount == 0)
 		{
-			ProcessGame(7);
+			ProcessGame((int)GlobalInfo.MissionEndState.success_cleared);
 		}
 	}
 	
